@@ -23,6 +23,7 @@ public class CharacterController : MonoBehaviour {
     public bool rageActive; //bool flag to see if the player can attack with rage waves
 
     private float currentWaveCD; //how much of the cool down time remains for wave attacks
+    private float baseRageDuration; //the rage duration set on the player, restored at the start of each rage
 
     private RoundManager roundManager;
     private UIManager uiManager;
@@ -30,6 +31,7 @@ public class CharacterController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         currentWaveCD = waveCD;
+        baseRageDuration = rageDuration;
 
         //get our round manager and UI manager
         roundManager = FindObjectOfType<RoundManager>();
@@ -206,5 +208,6 @@ public class CharacterController : MonoBehaviour {
     private void Rage()
     {
         rageActive = true;
+        rageDuration = baseRageDuration;
     }
 }

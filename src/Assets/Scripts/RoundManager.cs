@@ -62,6 +62,7 @@ public class RoundManager : MonoBehaviour {
     {
         roundRunning = true;
         currentRoundTime = roundTime;
+        spawner.RoundStart();
     }
 
     //disable our round UI and set the between round menu to active
@@ -110,6 +111,7 @@ public class RoundManager : MonoBehaviour {
 
     public void NextRound()
     {
+        betweenRoundMenu.SetActive(false);
         StartCoroutine(RoundIntro());
     }
 
@@ -122,7 +124,7 @@ public class RoundManager : MonoBehaviour {
 
     public void IncrementCDR()
     {
-        player.rageCoolDown = player.rageBaseCD - ((player.rageBaseCD / 100) * (100 - (10 * cDRLevel)));
-        player.waveCoolDown = player.waveBaseCD - ((player.waveBaseCD / 100) * (100 - (10 * cDRLevel)));
+        player.rageCoolDown = player.rageBaseCD - ((player.rageBaseCD / 100) * (10 * cDRLevel));
+        player.waveCoolDown = player.waveBaseCD - ((player.waveBaseCD / 100) * (10 * cDRLevel));
     }
 }
