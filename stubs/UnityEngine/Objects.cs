@@ -15,10 +15,10 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Transform parent = null) where T : Object
 		{
-			var copy = (GameObject)(Object)original;
+			var source = (GameObject)(Object)original;
 			var map = new Dictionary<Object, Object>();
-			var made = Clone(copy, parent, map);
-			made.name = copy.name + "(Clone)";
+			var made = Clone(source, parent, map);
+			made.name = source.name + "(Clone)";
 			//field values are copied; a reference into the copied hierarchy points at its copy
 			foreach (var pair in map.Where(p => p.Key is Component))
 				foreach (var field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
