@@ -215,7 +215,7 @@ public class GameTests
 	[Fact]
 	public void Key1ThrowsTheSpecialWaveAllRoundAndKey2StartsARageOfShortWaveCooldowns()
 	{
-		StartRound();
+		var round = StartRound();
 		Find<Spawner>().spawnTimer = 1000;
 		var player = Find<CharacterController>();
 		Play("wait 1", "key Alpha1");
@@ -230,6 +230,14 @@ public class GameTests
 		Assert.InRange(player.rageCDRemaining, 19, 20);
 		Play("key Alpha2");
 		Assert.False(player.rageActive);
+
+		//waves thrown all through a rage: it still ends on time, and its cooldown counts down while waves go on
+		round.currentRoundTime = 30;
+		Play("wait 20", "key Alpha2");
+		for (int i = 0; i < 30; i++)
+			Play("key W", "wait 0.18");
+		Assert.False(player.rageActive);
+		Assert.InRange(player.rageCDRemaining, 18.5f, 19.5f);
 	}
 
 	[Fact]

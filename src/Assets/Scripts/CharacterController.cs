@@ -154,6 +154,7 @@ public class CharacterController : MonoBehaviour {
             {
                 Rage();
             }
+            }
 
             if (rageActive == true)
             {
@@ -175,7 +176,6 @@ public class CharacterController : MonoBehaviour {
             {
                 rageCDRemaining -= Time.deltaTime;
             }
-        }
 
         if (playerHealth <= 0)
         {
