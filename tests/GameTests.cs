@@ -335,12 +335,16 @@ public class GameTests
 	[Fact]
 	public void EveryRageLastsTheRageDurationSetOnThePlayer()
 	{
-		StartRound();
+		var round = StartRound();
 		Find<Spawner>().spawnTimer = 1000;
 		var player = Find<CharacterController>();
 		Play("wait 1", "key Alpha2", "wait 5.1");
 		Assert.False(player.rageActive);
 		Play("wait 20.1", "key Alpha2", "wait 1");
 		Assert.True(player.rageActive);
+		//2 pressed again during a rage doesn't lengthen it
+		round.currentRoundTime = 30;
+		Play("wait 3", "key Alpha2", "wait 1.1");
+		Assert.False(player.rageActive);
 	}
 }

@@ -23,7 +23,7 @@ public class CharacterController : MonoBehaviour {
     public bool rageActive; //bool flag to see if the player can attack with rage waves
 
     private float currentWaveCD; //how much of the cool down time remains for wave attacks
-    private float baseRageDuration; //the rage duration set on the player, restored at the start of each rage
+    private float baseRageDuration; //the rage duration set on the player, restored at the end of each rage
 
     private RoundManager roundManager;
     private UIManager uiManager;
@@ -164,6 +164,7 @@ public class CharacterController : MonoBehaviour {
                 {
                     rageActive = false;
                     rageCDRemaining = rageCoolDown;
+                    rageDuration = baseRageDuration;
                 }
             }
 
@@ -208,6 +209,5 @@ public class CharacterController : MonoBehaviour {
     private void Rage()
     {
         rageActive = true;
-        rageDuration = baseRageDuration;
     }
 }
