@@ -107,6 +107,14 @@ public class GameTests
 		Play("wait 1");
 		Assert.Equal(circling, Vector3.Distance(first.position, player.position), 1);
 		Assert.True(Vector3.Distance(before, first.position) > 2);
+
+		//it faces along its path around the player
+		var at = first.position;
+		Play("wait 0.02");
+		float step = Vector3.Distance(at, first.position);
+		var ahead = first.position + (first.position - at);
+		first.Translate(Vector3.forward * step);
+		Assert.True(Vector3.Distance(ahead, first.position) < step / 10);
 	}
 
 	[Fact]

@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.N - b.N);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.N * d);
 
+		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(Num.Vector3.Cross(a.N, b.N));
+
 		public static float Distance(Vector3 a, Vector3 b) => Num.Vector3.Distance(a.N, b.N);
 
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)

@@ -44,7 +44,7 @@ public class Boat : MonoBehaviour {
                 transform.RotateAround(player.transform.position, Vector3.down, rotateSpeed * Time.deltaTime);
             }
 
-            transform.rotation = Quaternion.LookRotation(transform.position + rb.velocity);
+            transform.rotation = Quaternion.LookRotation(Vector3.Cross(orient ? Vector3.up : Vector3.down, transform.position - player.transform.position)); //face along the path around the player
         }
         else
         {
