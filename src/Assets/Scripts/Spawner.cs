@@ -113,10 +113,10 @@ public class Spawner : MonoBehaviour {
                 }
             }
         }
-            //3.instantiate a the chosen prefab from out array of prefabs
-            GameObject spawnedBoat = Instantiate(boats[boatToSpawn], transform.parent) as GameObject;
+            //instantiate a the chosen prefab from out array of prefabs
+            GameObject spawnedBoat = Instantiate(boats[boatToSpawn], transform.parent);
 
-        //5.spawn a boat at a uniform random position between spawn min and max vector values, always to the outside
+        //spawn a boat at a uniform random position between spawn min and max vector values, always to the outside
 
        Vector3 spawnPosition = new Vector3(0, 0, 0);
 
