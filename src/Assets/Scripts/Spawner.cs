@@ -128,10 +128,10 @@ public class Spawner : MonoBehaviour {
         {
             spawnPosition.x = Random.Range(outerSpawnMin.x, outerSpawnMax.x);
 
-            int spiderTrick = Random.Range(0, 2);
+            int side = Random.Range(0, 2);
 
             //choose to spawn above or blow our x values
-            if (spiderTrick == 1)
+            if (side == 1)
             {
                 spawnPosition.z = outerSpawnMax.y;
             }
@@ -145,10 +145,10 @@ public class Spawner : MonoBehaviour {
         {
             spawnPosition.z = Random.Range(outerSpawnMin.y, outerSpawnMax.y);
 
-            int spiderTrick = Random.Range(0, 2);
+            int side = Random.Range(0, 2);
 
             //spawn to the left or right of our Z values (preventing the boat-clipping bug)
-            if (spiderTrick == 1)
+            if (side == 1)
             {
                 spawnPosition.x = outerSpawnMin.x;
             }
