@@ -25,7 +25,7 @@ public class ShopButton : MonoBehaviour {
         switch (attackSpeedUpgrade)
         {
             case true:
-                if (rManager.aSLevel == 3)
+                if (rManager.aSLevel == price.Length)
                 {
                     return;
                 }
@@ -34,7 +34,7 @@ public class ShopButton : MonoBehaviour {
         switch (healthUpgrade)
         {
             case true:
-                if (rManager.healthLevel == 3)
+                if (rManager.healthLevel == price.Length)
                 {
                     return;
                 }
@@ -43,7 +43,7 @@ public class ShopButton : MonoBehaviour {
         switch (attackDamageUpgrade)
         {
             case true:
-                if (rManager.aDLevel == 3)
+                if (rManager.aDLevel == price.Length)
                 {
                     return;
                 }
@@ -53,7 +53,7 @@ public class ShopButton : MonoBehaviour {
         {
             case true:
 
-                if (rManager.cDRLevel == 3)
+                if (rManager.cDRLevel == price.Length)
                 {
                     return;
                 }
